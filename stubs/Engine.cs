@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine, not the engine: objects, the player loop, scene loads and plain 2D physics.
+// Stand-in for the Unity engine, not the engine: only what src/ uses, a plain player loop and 2D physics.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,64 +15,49 @@ public static class Engine
     internal static int scene = -1, next = -1;
     static HashSet<(Collider2D, Collider2D)> contacts = new();
 
-    public static void Frame()
-    {
-        if (next >= 0)
-        {
+    public static void Frame(){
+        if (next >= 0){
             objects.RemoveAll(o => !o.Root.kept);
-            scene = next;
-            next = -1;
-            loading = true;
+            (scene, next, loading) = (next, -1, true);
             scenes[scene]();
             loading = false;
         }
-        ForLive(Wake);
-        ForLive(o => Send(o, "Start", null, c => !c.started && (c.started = true)));
-        if (Time.timeScale > 0 && Time.fixedDeltaTime > 0)
-        {
-            ForLive(o => Send(o, "FixedUpdate"));
+        SendAll("Awake", c => !c.awake && (c.awake = true));
+        SendAll("Start", c => !c.started && (c.started = true));
+        if (Time.timeScale > 0 && Time.fixedDeltaTime > 0){
+            SendAll("FixedUpdate");
             Step(Time.fixedDeltaTime);
         }
         Time.deltaTime = 0.02f * Time.timeScale;
-        ForLive(o => Send(o, "Update"));
+        SendAll("Update");
         Input.keys.Clear();
     }
 
-    internal static void Wake(GameObject o) => Send(o, "Awake", null, c => !c.awake && (c.awake = true));
-
-    static void ForLive(Action<GameObject> act)
-    {
-        foreach (var o in objects.ToArray()) if (o.Live) act(o);
+    static void SendAll(string msg, Func<Component, bool> only = null){
+        foreach (var o in objects.ToArray()) Send(o, msg, null, only);
     }
 
-    internal static void Send(GameObject o, string msg, object arg = null, Func<Component, bool> only = null)
-    {
+    internal static void Send(GameObject o, string msg, object arg = null, Func<Component, bool> only = null){
         foreach (var c in o.components.ToArray())
-            if (only?.Invoke(c) ?? true)
+            if (o.Live && (only?.Invoke(c) ?? true))
                 c.GetType().GetMethod(msg, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    ?.Invoke(c, BindingFlags.DoNotWrapExceptions, null, arg == null ? null : new[] { arg }, null);
+                    ?.Invoke(c, arg == null ? null : new[] { arg });
     }
 
-    /// <summary>Bodies move, solid bodies are pushed out of solid colliders, then new trigger contacts are sent.</summary>
-    static void Step(float dt)
-    {
+    static void Step(float dt){
         var live = objects.Where(o => o.Live).ToList();
-        foreach (var b in live.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
+        foreach (var b in live.SelectMany(o => o.components.OfType<Rigidbody2D>()))
             b.transform.position += b.velocity * dt;
-        var cols = live.Select(o => o.GetComponent<Collider2D>()).Where(c => c != null).ToList();
+        var cols = live.SelectMany(o => o.components.OfType<Collider2D>()).ToList();
         foreach (var a in cols)
             foreach (var b in cols)
                 if (a != b && a.Body && !a.isTrigger && !b.isTrigger && Gap(a, b) < 0)
-                    a.transform.position = b.transform.position + Vector3.Normalize(a.transform.position - b.transform.position) * (a.radius + b.radius);
-        var now = new HashSet<(Collider2D, Collider2D)>();
-        for (int i = 0; i < cols.Count; i++)
-            foreach (var b in cols.Skip(i + 1))
-                if ((cols[i].Body || b.Body) && (cols[i].isTrigger || b.isTrigger) && Gap(cols[i], b) < 0)
-                    now.Add((cols[i], b));
-        foreach (var (a, b) in now.Except(contacts).ToList())
-        {
-            if (a.gameObject.Live) Send(a.gameObject, "OnTriggerEnter2D", b);
-            if (b.gameObject.Live) Send(b.gameObject, "OnTriggerEnter2D", a);
+                    a.transform.position += Vector3.Normalize(a.transform.position - b.transform.position) * -Gap(a, b);
+        var now = (from a in cols from b in cols.Skip(cols.IndexOf(a) + 1)
+                   where (a.Body || b.Body) && (a.isTrigger || b.isTrigger) && Gap(a, b) < 0 select (a, b)).ToHashSet();
+        foreach (var (a, b) in now.Except(contacts)){
+            Send(a.gameObject, "OnTriggerEnter2D", b);
+            Send(b.gameObject, "OnTriggerEnter2D", a);
         }
         contacts = now;
     }
@@ -84,15 +69,12 @@ public class Object
 {
     public string name;
 
-    public static GameObject Instantiate(GameObject original, Transform parent)
-    {
-        var copy = new GameObject(original.name) { tag = original.tag };
-        copy.components = original.components.Select(c => (Component)c.MemberwiseClone()).ToList();
-        copy.components.ForEach(c => c.gameObject = copy);
-        copy.transform.parent = parent;
-        copy.transform.position = parent.position;
+    public static GameObject Instantiate(GameObject original, Transform parent){
+        var copy = new GameObject { tag = original.tag, components = original.components.Select(c => (Component)c.MemberwiseClone()).ToList() };
+        copy.components.ForEach(c => (c.gameObject, c.awake) = (copy, true));
+        (copy.transform.parent, copy.transform.position) = (parent, parent.position);
         Engine.objects.Add(copy);
-        Engine.Wake(copy);
+        Engine.Send(copy, "Awake");
         return copy;
     }
 
@@ -103,14 +85,12 @@ public class Object
 public class GameObject : Object
 {
     public string tag;
-    public bool activeSelf { get; private set; } = true;
+    public bool activeSelf = true;
     internal List<Component> components = new();
     internal bool kept;
 
-    /// <summary>Made while a scene loads, the object is in that scene; made otherwise, it is a prefab.</summary>
-    public GameObject(string name)
-    {
-        this.name = name;
+    /// <summary>Made while a scene loads, it is in that scene; else it is a prefab.</summary>
+    public GameObject(){
         AddComponent<Transform>();
         if (Engine.loading) Engine.objects.Add(this);
     }
@@ -120,8 +100,7 @@ public class GameObject : Object
     internal bool Under(GameObject o) => this == o || (transform.parent?.gameObject.Under(o) ?? false);
     internal GameObject Root => transform.parent?.gameObject.Root ?? this;
 
-    public T AddComponent<T>() where T : Component, new()
-    {
+    public T AddComponent<T>() where T : Component, new(){
         var c = new T { gameObject = this };
         components.Add(c);
         return c;
@@ -129,11 +108,9 @@ public class GameObject : Object
 
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-    public void SetActive(bool value)
-    {
-        bool was = Live;
+    public void SetActive(bool value){
+        if (!value) Engine.Send(this, "OnDisable");
         activeSelf = value;
-        if (was && !Live) Engine.Send(this, "OnDisable");
     }
 
     public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(o => o.Live && o.tag == tag).ToArray();
@@ -150,3 +127,80 @@ public class Component : Object
 }
 
 public class MonoBehaviour : Component { }
+
+public enum Space { World }
+
+public class Transform : Component
+{
+    public Vector3 position;
+    public Transform parent;
+    public void Translate(Vector3 translation, Space relativeTo) => position += translation;
+}
+
+public class Rigidbody2D : Component
+{
+    internal Vector3 velocity;
+    public void AddForce(Vector2 force) => velocity += force * Time.fixedDeltaTime;
+}
+
+public class Collider2D : Component
+{
+    public float radius = 0.5f;
+    public bool isTrigger;
+    internal bool Body => GetComponent<Rigidbody2D>() != null;
+}
+
+public record struct Vector2(float x, float y)
+{
+    public static Vector2 operator *(Vector2 a, float d) => new(a.x * d, a.y * d);
+    public static implicit operator Vector3(Vector2 v) => new(v.x, v.y, 0);
+}
+
+public record struct Vector3(float x, float y, float z)
+{
+    public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
+    public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
+    public static Vector3 operator -(Vector3 a, Vector3 b) => a + b * -1;
+    public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
+    public static Vector3 Normalize(Vector3 value) => value.magnitude > 1e-5f ? value * (1 / value.magnitude) : default;
+    public override string ToString() => $"({x:F2}, {y:F2})";
+}
+
+public static class Time
+{
+    public static float timeScale = 1, fixedDeltaTime = 0.02f, deltaTime;
+}
+
+public enum KeyCode { Escape }
+
+public static class Input
+{
+    public static Dictionary<string, float> axes = new();
+    public static HashSet<KeyCode> keys = new();
+    public static float GetAxis(string axisName) => axes.GetValueOrDefault(axisName);
+    public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
+}
+
+public static class Debug
+{
+    public static void Log(object message) => Console.WriteLine(message);
+    public static void LogError(object message) => Console.Error.WriteLine(message);
+}
+
+public static class Random
+{
+    public static int Range(int min, int max) => System.Random.Shared.Next(min, max);
+}
+
+public class AudioClip : Object { }
+
+public class AudioSource : Component
+{
+    public AudioClip clip;
+    public bool isPlaying;
+
+    public void Play(){
+        isPlaying = true;
+        Console.WriteLine("sound: " + clip.name);
+    }
+}

@@ -1,13 +1,13 @@
 // Stand-in for the Unity engine, not the engine: scene loads and text.
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene { public int buildIndex; }
+    public record struct Scene(int buildIndex);
 
     /// <summary>A load takes effect at the start of the next frame.</summary>
     public static class SceneManager
     {
         public static void LoadScene(int sceneBuildIndex) => Engine.next = sceneBuildIndex;
-        public static Scene GetActiveScene() => new() { buildIndex = Engine.scene };
+        public static Scene GetActiveScene() => new(Engine.scene);
     }
 }
 

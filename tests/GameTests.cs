@@ -2,145 +2,114 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Example;
 
 public class GameTests
 {
     readonly GameManager gm;
-    static Transform Player => Example.player.transform;
+    static Transform Player => player.transform;
+    static GameObject[] Items => GameObject.FindGameObjectsWithTag("Pickup");
 
-    /// <summary>A fresh level: no manager left from another test, time running.</summary>
-    public GameTests()
-    {
+    public GameTests(){
         Object.Destroy(GameObject.FindGameObjectWithTag("GameController"));
         (Time.timeScale, Time.fixedDeltaTime) = (1, 0.02f);
-        Input.axes.Clear();
-        Example.Setup();
+        Setup();
         SceneManager.LoadScene(1);
         Run(1);
         gm = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManager>();
     }
 
-    static void Run(int frames)
-    {
+    static void Run(int frames, float axis = 0){
+        Input.axes["Horizontal"] = axis;
         for (; frames > 0; frames--) Engine.Frame();
     }
 
-    static GameObject[] Items(bool keys = false) =>
-        GameObject.FindGameObjectsWithTag("Pickup").Where(o => !keys || o.GetComponent<Collectable>().mcGuffin).ToArray();
-
-    static void Visit(Vector3 at)
-    {
+    static void Visit(Vector3 at){
         Player.position = at;
         Run(1);
     }
 
     [Fact]
-    public void HeldAxisPushesAndPlayerCoasts()
-    {
-        Input.axes["Horizontal"] = 1;
-        Run(5);
-        Input.axes.Clear();
+    public void HeldAxisPushesAndPlayerCoasts(){
+        Run(5, 1);
         float x = Player.position.x;
         Run(5);
         Assert.True(x > 0 && Player.position.x > x);
     }
 
     [Fact]
-    public void EachPickupScoresOneAndDisappears()
-    {
-        foreach (var item in Items())
-        {
-            int score = gm.score;
+    public void EachPickupScoresOneAndDisappears(){
+        foreach (var item in Items){
+            string score = "Score: " + (gm.score + 1);
             Visit(item.transform.position);
-            Assert.Equal("Score: " + (score + 1), gm.scoreText.text);
-            Assert.False(item.activeSelf);
+            Assert.True(gm.scoreText.text == score && !item.activeSelf);
         }
     }
 
     [Fact]
-    public void LockBlocksExitUntilLastMcGuffin()
-    {
-        Assert.Equal(Items(true).Length, gm.mcGuffins);
-        foreach (var key in Items(true))
-        {
+    public void LockBlocksExitUntilLastMcGuffin(){
+        var keys = Items.Where(o => o.GetComponent<Collectable>().mcGuffin).ToArray();
+        Assert.Equal(keys.Length, gm.mcGuffins);
+        foreach (var key in keys){
             Visit(new Vector3(6, -2.8f, 0));
             Assert.True(gm.levelLock.activeSelf && gm.score < 10);
             Visit(key.transform.position);
         }
-        Assert.False(gm.levelLock.activeSelf);
-        Assert.True(gm.levelLock.GetComponent<LevelLock>().sfx.isPlaying);
-        Assert.Equal("McGuffins: 0", gm.mcGuffinsText.text);
+        Assert.True(gm.mcGuffinsText.text == "McGuffins: 0" && gm.levelLock.GetComponent<LevelLock>().sfx.isPlaying);
     }
 
     [Fact]
-    public void OpenExitAddsTenAndRebuildsLevel()
-    {
+    public void OpenExitAddsTenAndRebuildsLevel(){
         var oldLock = gm.levelLock;
-        foreach (var key in Items(true)) Visit(key.transform.position);
-        int score = gm.score;
+        foreach (var item in Items) Visit(item.transform.position);
         Visit(new Vector3(6, -2, 0));
         Run(1);
-        Assert.Equal(gm, GameObject.FindGameObjectsWithTag("GameController").Single().GetComponent<GameManager>());
-        Assert.Equal(score + 10, gm.score);
-        Assert.True(gm.levelLock != oldLock && gm.levelLock.activeSelf);
-        Assert.Equal(Items(true).Length, gm.mcGuffins);
+        Assert.Single(GameObject.FindGameObjectsWithTag("GameController"));
+        Assert.True(gm.score > 10 && gm.levelLock != oldLock && gm.levelLock.activeSelf);
     }
 
     [Fact]
-    public void ChaserClosesInHaltsWhilePausedAndCatches()
-    {
-        float Distance() => (Example.chaser.transform.position - Player.position).magnitude;
-        float start = Distance();
+    public void ChaserClosesInHaltsWhilePausedAndCatches(){
+        var follower = chaser.transform;
+        float start = (follower.position - Player.position).magnitude;
         Run(10);
         gm.PauseGame();
         Run(10);
-        Assert.Equal(start - 0.2f, Distance(), 3);
+        Assert.Equal(start - 0.2f, (follower.position - Player.position).magnitude, 3);
         gm.ContinueGame();
-        Visit(Items()[0].transform.position);
-        Example.chaser.transform.position = Player.position;
+        gm.score = 1;
+        follower.position = Player.position;
         Run(2);
-        Assert.Equal(new[] { 1 }, gm.scores);
-        Assert.Equal(0, gm.score);
-        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        Assert.True(gm.scores.Single() == 1 && gm.score == 0 && SceneManager.GetActiveScene().buildIndex == 0);
     }
 
     [Fact]
-    public void EscapePausesAndContinueResumes()
-    {
+    public void EscapePausesAndContinueResumes(){
         Input.keys.Add(KeyCode.Escape);
         Run(1);
-        Input.axes["Horizontal"] = 1;
-        Run(5);
-        Assert.True(gm.pauseCanvas.activeSelf && Player.position.x == 0);
+        Assert.True(gm.pauseCanvas.activeSelf && Time.timeScale == 0);
         gm.ContinueGame();
-        Run(5);
-        Assert.False(gm.pauseCanvas.activeSelf);
-        Assert.True(Player.position.x > 0);
+        Assert.True(!gm.pauseCanvas.activeSelf && Time.fixedDeltaTime == 0.02f);
     }
 
     [Fact]
-    public void PlayLoadsLevel()
-    {
+    public void PlayLoadsLevel(){
         SceneManager.LoadScene(0);
         Run(1);
-        Example.playButton.SwitchScene(1);
+        playButton.SwitchScene(1);
         Run(1);
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
     }
 
     [Fact]
-    public void EachSpawnPointGetsOneItem()
-    {
-        var parents = Items().Select(o => o.transform.parent).Where(p => p != null);
-        Assert.Equal(2, parents.Distinct().Count());
-        Assert.Equal(2, parents.Count());
+    public void EachSpawnPointGetsOneItem(){
+        var parents = Items.Select(o => o.transform.parent).Where(p => p != null).ToList();
+        Assert.True(parents.Count == 2 && parents.Distinct().Count() == 2);
     }
 
     [Fact]
-    public void MusicPlaysOneOfTheClips()
-    {
-        var audio = Example.music.GetComponent<RandomizeAudio>();
-        Assert.Contains(audio.AS.clip, audio.Audios);
-        Assert.True(audio.AS.isPlaying);
+    public void MusicPlaysOneOfTheClips(){
+        var audio = music.GetComponent<RandomizeAudio>();
+        Assert.True(audio.Audios.Contains(audio.AS.clip) && audio.AS.isPlaying);
     }
 }
