@@ -31,7 +31,7 @@ public static class Example
     /// <summary>Prefabs first: they stay out of every scene.</summary>
     public static void Setup(){
         pool = new[] { Item(true), Item(false) };
-        Engine.scenes = new() { () => playButton = Make().AddComponent<ChangeScene>(), Level };
+        Engine.scenes = new() { () => (player, playButton) = (null, Make().AddComponent<ChangeScene>()), Level };
     }
 
     static void Level(){
@@ -82,7 +82,7 @@ public static class Example
             for (int i = word.Length > 1 ? int.Parse(word[1]) : 1; i > 0; i--) Engine.Frame();
             Input.axes.Clear();
             gm = GameObject.FindGameObjectWithTag("GameController")?.GetComponent<GameManager>();
-            Console.WriteLine($"{SceneManager.GetActiveScene().buildIndex} {player?.transform.position} {gm?.scoreText.text}|{gm?.mcGuffinsText.text} lock:{gm?.levelLock?.activeSelf} pause:{gm?.pauseCanvas.activeSelf} [{string.Join(",", gm?.scores ?? [])}]");
+            Console.WriteLine($"scene {SceneManager.GetActiveScene().buildIndex} {player?.transform.position} {gm?.scoreText.text}|{gm?.mcGuffinsText.text} lock:{gm?.levelLock?.activeSelf} pause:{gm?.pauseCanvas.activeSelf} [{string.Join(",", gm?.scores ?? [])}]");
         }
     }
 }

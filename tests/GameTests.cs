@@ -89,7 +89,7 @@ public class GameTests
         Run(1);
         Assert.True(gm.pauseCanvas.activeSelf && Time.timeScale == 0);
         gm.ContinueGame();
-        Assert.True(!gm.pauseCanvas.activeSelf && Time.fixedDeltaTime == 0.02f);
+        Assert.True(!gm.pauseCanvas.activeSelf && Time.timeScale == 1 && Time.fixedDeltaTime == 0.02f);
     }
 
     [Fact]
