@@ -23,8 +23,10 @@ public class GameManager : MonoBehaviour
         
         //singleton pattern
         GameObject[] objs = GameObject.FindGameObjectsWithTag(this.tag);
-        if (objs.Length > 1)
+        if (objs.Length > 1){
             Destroy(this.gameObject);
+            return;
+        }
         DontDestroyOnLoad(this.gameObject);
         
         if (pauseCanvas == null){
