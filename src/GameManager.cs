@@ -13,7 +13,7 @@ public class GameManager : MonoBehaviour
     public GameObject pauseCanvas;
     public GameObject levelLock;
     public List<int> scores;
-    float deltaTime;
+    float fixedDeltaTime;
 
     /// <summary>
     /// Only one manager is meant to survive scene loads, because it carries the score and the score
@@ -36,7 +36,7 @@ public class GameManager : MonoBehaviour
         pauseCanvas.SetActive(false);
         // Saves the physics step now so that ContinueGame can restore it after a pause sets it to
         // zero.
-        deltaTime = Time.fixedDeltaTime;
+        fixedDeltaTime = Time.fixedDeltaTime;
     }
 
     void Update(){
@@ -71,7 +71,7 @@ public class GameManager : MonoBehaviour
 
     public void ContinueGame(){
         Time.timeScale = 1;
-        Time.fixedDeltaTime = deltaTime;
+        Time.fixedDeltaTime = fixedDeltaTime;
         pauseCanvas.SetActive(false);
     }
 
